@@ -165,7 +165,7 @@ namespace TORVONIX.DAL.RalrovanTargetedMMS
             {
                 if (reader.Read())
                 {
-                    DataProvider.GetItemFromReader<ClsCaldetixTargetedMMS>(this, reader);
+                    DataProvider.GetItemFromReader<ClsCaldetixTargetedMMSItem>(this, reader);
                     return true;
                 }
                 return false;

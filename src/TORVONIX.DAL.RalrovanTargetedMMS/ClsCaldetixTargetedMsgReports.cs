@@ -245,7 +245,7 @@ namespace TORVONIX.DAL.RalrovanTargetedMMS
             {
                 if (reader.Read())
                 {
-                    DataProvider.GetItemFromReader<ClsCaldetixTargetedMMS>(this, reader);
+                    DataProvider.GetItemFromReader<ClsCaldetixTargetedMsgReports>(this, reader);
                     return true;
                 }
                 return false;

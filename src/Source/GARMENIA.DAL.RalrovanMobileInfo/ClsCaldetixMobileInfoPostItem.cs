@@ -86,7 +86,7 @@ namespace GARMENIA.DAL.RalrovanMobileInfo
                 if (pageItem == null)
                 {
                     pageItem = new DAL.RalrovanMobileInfo.ClsCaldetixMobileInfoPageItem();
-                    pageItem.Read(PageId);
+                    pageItem.Read(PageItemId);
                 }
                 return pageItem;
             }

@@ -41,7 +41,7 @@ namespace GARMENIA.DAL.RalrovanMobileInfo
 
             if (dr.Read())
             {
-                DataProvider.GetItemFromReader<ClsCaldetixMobileInfo>(this, dr);
+                DataProvider.GetItemFromReader<ClsCaldetixMobileInfoResult>(this, dr);
 
                 return true;
             }
@@ -62,7 +62,7 @@ namespace GARMENIA.DAL.RalrovanMobileInfo
 
             if (dr.Read())
             {
-                DataProvider.GetItemFromReader<ClsCaldetixMobileInfo>(this, dr);
+                DataProvider.GetItemFromReader<ClsCaldetixMobileInfoResult>(this, dr);
 
                 return true;
             }
