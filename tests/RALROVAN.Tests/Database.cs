@@ -10,13 +10,14 @@ namespace RALROVAN.Tests
     /// </summary>
     public static class Database
     {
+        public static readonly string ConnectionString = Environment.GetEnvironmentVariable("RALROVAN_CONNECTION")
+            ?? "Server=127.0.0.1;Port=3307;Database=RALROVAN;User ID=ralrovan;Password=ralrovan";
+
         public static readonly IDataProvider Provider = SetDefaultProvider();
 
         static IDataProvider SetDefaultProvider()
         {
-            string connectionString = Environment.GetEnvironmentVariable("RALROVAN_CONNECTION")
-                ?? "Server=127.0.0.1;Port=3307;Database=RALROVAN;User ID=ralrovan;Password=ralrovan";
-            DalBase.DefaultDataProvider = new DbDataProvider(MySqlConnectorFactory.Instance, connectionString);
+            DalBase.DefaultDataProvider = new DbDataProvider(MySqlConnectorFactory.Instance, ConnectionString);
             return DalBase.DefaultDataProvider;
         }
 
