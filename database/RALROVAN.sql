@@ -133,8 +133,7 @@ END//
 
 CREATE PROCEDURE CaldetixMobileInfo_GetList_Template()
 BEGIN
-    -- A template is an info that stays editable (IsEditable = 1): a user's copy of it is edited into an info
-    -- of their own, while an info that has been sent is fixed.
+    -- A template is an info marked editable (IsEditable = 1): one that a user may take up and change.
     SELECT * FROM CaldetixMobileInfo i WHERE i.IsEditable = 1 ORDER BY i.InfoId;
 END//
 
@@ -345,7 +344,7 @@ BEGIN
     END IF;
 END//
 
--- Result table: the counts of an info's messages, one row a message, written by the platform's sending side
+-- Result table: the counts of an info's messages, one row a message; the classes only read it
 CREATE TABLE CaldetixMobileInfoResult (
     InfoId INT,
     MessageId INT,
