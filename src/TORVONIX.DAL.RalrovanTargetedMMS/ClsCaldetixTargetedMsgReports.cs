@@ -284,7 +284,7 @@ namespace TORVONIX.DAL.RalrovanTargetedMMS
         {
             String commandText = @"SELECT @TotalCount = COUNT(0) 
                 FROM  CaldetixTargetedMsgReports 
-                WHERE UserId = @UserId and SendDate between @StartDate and @EndDate
+                WHERE UserId = @UserId and (SendDate between @StartDate and @EndDate or PushDate between @StartDate and @EndDate)
   
 
  

@@ -175,7 +175,7 @@ namespace GARMENIA.MelriRex.VoiceMessage
         public Boolean Read()
         {
             List<IDbDataParameter> dbparams = AddParameters(DalAddParameters.Primary);
-            DbDataReader dr = this.DataProvider.ExecuteReader("CaldetixVoiceMessage_Read", CommandType.StoredProcedure, CommandBehavior.CloseConnection, dbparams.ToArray());
+            using DbDataReader dr = this.DataProvider.ExecuteReader("CaldetixVoiceMessage_Read", CommandType.StoredProcedure, CommandBehavior.CloseConnection, dbparams.ToArray());
             if (dr.Read())
             {
                 this.DataProvider.GetItemFromReader<ClsCaldetixVoiceMessage>(this, dr);
@@ -243,7 +243,7 @@ namespace GARMENIA.MelriRex.VoiceMessage
 
             var dbparams = new List<IDbDataParameter>();
             dbparams.Add(DataProvider.GetIDbParameter("@RalrovanId", this.RalrovanId, ParameterDirection.Input));
-            DbDataReader dr = this.DataProvider.ExecuteReader("CaldetixVoiceMessage_ReadByRalrovanId", CommandType.StoredProcedure, CommandBehavior.CloseConnection, dbparams.ToArray());
+            using DbDataReader dr = this.DataProvider.ExecuteReader("CaldetixVoiceMessage_ReadByRalrovanId", CommandType.StoredProcedure, CommandBehavior.CloseConnection, dbparams.ToArray());
             if (dr.Read())
             {
                 this.DataProvider.GetItemFromReader<ClsCaldetixVoiceMessage>(this, dr);

@@ -67,7 +67,7 @@ namespace GARMENIA.MelriRex.VoiceMessage
         public Boolean Read()
         {
             List<IDbDataParameter> dbparams = AddParameters(DalAddParameters.Primary);
-            DbDataReader dr = this.DataProvider.ExecuteReader("CaldetixVoiceMessageRecipient_Read", CommandType.StoredProcedure, CommandBehavior.CloseConnection, dbparams.ToArray());
+            using DbDataReader dr = this.DataProvider.ExecuteReader("CaldetixVoiceMessageRecipient_Read", CommandType.StoredProcedure, CommandBehavior.CloseConnection, dbparams.ToArray());
             if (dr.Read())
             {
                 this.DataProvider.GetItemFromReader<ClsCaldetixVoiceMessageRecipient>(this, dr);

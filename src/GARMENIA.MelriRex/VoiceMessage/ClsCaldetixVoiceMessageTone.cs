@@ -95,7 +95,7 @@ namespace GARMENIA.MelriRex.VoiceMessage
         public Boolean Read()
         {
             List<IDbDataParameter> dbparams = AddParameters(DalAddParameters.Primary);
-            DbDataReader dr = this.DataProvider.ExecuteReader("CaldetixVoiceMessageTone_Read", CommandType.StoredProcedure, CommandBehavior.CloseConnection, dbparams.ToArray());
+            using DbDataReader dr = this.DataProvider.ExecuteReader("CaldetixVoiceMessageTone_Read", CommandType.StoredProcedure, CommandBehavior.CloseConnection, dbparams.ToArray());
             if (dr.Read())
             {
                 this.DataProvider.GetItemFromReader<ClsCaldetixVoiceMessageTone>(this, dr);
@@ -139,7 +139,7 @@ namespace GARMENIA.MelriRex.VoiceMessage
         {
             var dbparams = new List<IDbDataParameter>();
             dbparams.Add(DataProvider.GetIDbParameter("@RalrovanToneId", RalrovanToneId, ParameterDirection.Input));
-            DbDataReader dr = this.DataProvider.ExecuteReader("CaldetixVoiceMessageTone_ReadByRalrovanId", CommandType.StoredProcedure, CommandBehavior.CloseConnection, dbparams.ToArray());
+            using DbDataReader dr = this.DataProvider.ExecuteReader("CaldetixVoiceMessageTone_ReadByRalrovanId", CommandType.StoredProcedure, CommandBehavior.CloseConnection, dbparams.ToArray());
             if (dr.Read())
             {
                 this.DataProvider.GetItemFromReader<ClsCaldetixVoiceMessageTone>(this, dr);

@@ -143,7 +143,7 @@ namespace GARMENIA.DAL.RalrovanMobileInfo
         {
             List<IDbDataParameter> parameters = AddParameters(DalAddParameters.Read);
 
-            DbDataReader dr = DataProvider.ExecuteReader("CaldetixMobileInfoPostItem_Read", CommandType.StoredProcedure, CommandBehavior.CloseConnection, parameters.ToArray());
+            using DbDataReader dr = DataProvider.ExecuteReader("CaldetixMobileInfoPostItem_Read", CommandType.StoredProcedure, CommandBehavior.CloseConnection, parameters.ToArray());
 
             if (dr.Read())
             {

@@ -37,7 +37,7 @@ namespace GARMENIA.DAL.RalrovanMobileInfo
 
             parameters.Add(DataProvider.GetIDbParameter("@" + "InfoId", InfoId, ParameterDirection.Input));
 
-            DbDataReader dr = DataProvider.ExecuteReader("CaldetixMobileInfoResult_Read", CommandType.StoredProcedure, CommandBehavior.CloseConnection, parameters.ToArray());
+            using DbDataReader dr = DataProvider.ExecuteReader("CaldetixMobileInfoResult_Read", CommandType.StoredProcedure, CommandBehavior.CloseConnection, parameters.ToArray());
 
             if (dr.Read())
             {
@@ -58,7 +58,7 @@ namespace GARMENIA.DAL.RalrovanMobileInfo
             parameters.Add(DataProvider.GetIDbParameter("@" + "InfoId", InfoId, ParameterDirection.Input));
             parameters.Add(DataProvider.GetIDbParameter("@" + "MessageId", MessageId, ParameterDirection.Input));
 
-            DbDataReader dr = DataProvider.ExecuteReader("CaldetixMobileInfoResult_ReadByMessageId", CommandType.StoredProcedure, CommandBehavior.CloseConnection, parameters.ToArray());
+            using DbDataReader dr = DataProvider.ExecuteReader("CaldetixMobileInfoResult_ReadByMessageId", CommandType.StoredProcedure, CommandBehavior.CloseConnection, parameters.ToArray());
 
             if (dr.Read())
             {

@@ -280,7 +280,7 @@ namespace GARMENIA.DAL.RalrovanMobileInfo
         {
             List<IDbDataParameter> parameters = AddParameters(DalAddParameters.Read);
      
-            System.Data.Common.DbDataReader dr = DataProvider.ExecuteReader("Users_Read", CommandType.StoredProcedure, CommandBehavior.CloseConnection, parameters.ToArray());
+            using System.Data.Common.DbDataReader dr = DataProvider.ExecuteReader("Users_Read", CommandType.StoredProcedure, CommandBehavior.CloseConnection, parameters.ToArray());
      
             if (dr.Read())
             {

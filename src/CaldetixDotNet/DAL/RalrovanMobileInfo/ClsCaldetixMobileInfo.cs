@@ -156,7 +156,7 @@ namespace GARMENIA.DAL.RalrovanMobileInfo
 			List<IDbDataParameter> parameters =
 				AddParameters(DalAddParameters.OnlyPrimaryKeysForRead);
 
-			IDataReader reader = DataProvider.ExecuteReader("CaldetixMobileInfo_Read",
+			using IDataReader reader = DataProvider.ExecuteReader("CaldetixMobileInfo_Read",
 				CommandType.StoredProcedure, CommandBehavior.CloseConnection, parameters.ToArray());
 
 			if (reader.Read())

@@ -166,7 +166,7 @@ namespace GARMENIA.DAL.RalrovanMobileInfo
             List<IDbDataParameter> parameters =
                 AddParameters(DalAddParameters.OnlyPrimaryKeysForRead);
 
-            IDataReader reader = DataProvider.ExecuteReader("CaldetixMobileInfoPage_Read",
+            using IDataReader reader = DataProvider.ExecuteReader("CaldetixMobileInfoPage_Read",
                 CommandType.StoredProcedure, CommandBehavior.CloseConnection, parameters.ToArray());
 
             if (reader.Read())

@@ -183,7 +183,7 @@ namespace GARMENIA.DAL.RalrovanMobileInfo
             List<IDbDataParameter> parameters =
                 AddParameters(DalAddParameters.OnlyPrimaryKeysForRead);
 
-            IDataReader reader = DataProvider.ExecuteReader("CaldetixMobileInfoPageItem_Read",
+            using IDataReader reader = DataProvider.ExecuteReader("CaldetixMobileInfoPageItem_Read",
                 CommandType.StoredProcedure, CommandBehavior.CloseConnection, parameters.ToArray());
 
             if (reader.Read())
@@ -248,7 +248,7 @@ namespace GARMENIA.DAL.RalrovanMobileInfo
             List<IDbDataParameter> parameters =
                 AddParameters(DalAddParameters.OnlyPrimaryKeysForRead);
 
-            IDataReader reader = DataProvider.ExecuteReader("CaldetixMobileInfoPageItem_Read_ResultCount",
+            using IDataReader reader = DataProvider.ExecuteReader("CaldetixMobileInfoPageItem_Read_ResultCount",
                 CommandType.StoredProcedure, CommandBehavior.CloseConnection, parameters.ToArray());
 
             if (reader.Read())

@@ -164,7 +164,7 @@ namespace GARMENIA.DAL.RalrovanMobileInfo
 			List<IDbDataParameter> parameters =
 				AddParameters(DalAddParameters.OnlyPrimaryKeysForRead);
 
-			IDataReader reader = DataProvider.ExecuteReader("CaldetixMobileInfoPost_Read",
+			using IDataReader reader = DataProvider.ExecuteReader("CaldetixMobileInfoPost_Read",
 				CommandType.StoredProcedure, CommandBehavior.CloseConnection, parameters.ToArray());
 
 			if (reader.Read())
