@@ -33,9 +33,9 @@ namespace GARMENIA.MelriRex.VoiceMessage
             {
                 if (recipientList == null)
                 {
-                    ClsCaldetixVoiceMessageRecipient caldetixVoiceMessageTone=new
+                    ClsCaldetixVoiceMessageRecipient caldetixVoiceMessageRecipient=new
                         ClsCaldetixVoiceMessageRecipient(base.DataProvider);
-                    recipientList = caldetixVoiceMessageTone.GetListByMessage(this.ProjectId);
+                    recipientList = caldetixVoiceMessageRecipient.GetListByMessage(this.ProjectId);
                 }
                 return recipientList;
             }
@@ -237,9 +237,9 @@ namespace GARMENIA.MelriRex.VoiceMessage
 
         }
 
-        public bool ReadByRalrovanId(int caldetixId)
+        public bool ReadByRalrovanId(int ralrovanId)
         {
-            this.RalrovanId = caldetixId;
+            this.RalrovanId = ralrovanId;
 
             var dbparams = new List<IDbDataParameter>();
             dbparams.Add(DataProvider.GetIDbParameter("@RalrovanId", this.RalrovanId, ParameterDirection.Input));
