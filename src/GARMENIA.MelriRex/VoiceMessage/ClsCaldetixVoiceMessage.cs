@@ -200,10 +200,8 @@ namespace GARMENIA.MelriRex.VoiceMessage
         {
             List<IDbDataParameter> dbparams = new List<IDbDataParameter>();
             dbparams.Add(DataProvider.GetIDbParameter("@UserId", this.UserId, ParameterDirection.Input));
-            IEnumerable<ClsCaldetixVoiceMessage> messages = this.DataProvider.ExecuteEnumeration<ClsCaldetixVoiceMessage>(
+            return this.DataProvider.ExecuteEnumeration<ClsCaldetixVoiceMessage>(
                    "CaldetixVoiceMessage_GetList_ByUser", CommandType.StoredProcedure, CommandBehavior.CloseConnection, dbparams.ToArray());
-
-            return messages;
         }
 
         public IEnumerable<ClsCaldetixVoiceMessage> GetListByUser(int _userId, DateTime startDate, DateTime endDate, int pageIndex, int pageSize, out int totalCount)

@@ -98,10 +98,8 @@ namespace GARMENIA.MelriRex.VoiceMessage
         {
             List<IDbDataParameter> dbparams = new List<IDbDataParameter>();
             dbparams.Add(DataProvider.GetIDbParameter("@ProjectId", this.ProjectId, ParameterDirection.Input));
-            IEnumerable<ClsCaldetixVoiceMessageRecipient> messages = this.DataProvider.ExecuteEnumeration<ClsCaldetixVoiceMessageRecipient>(
+            return this.DataProvider.ExecuteEnumeration<ClsCaldetixVoiceMessageRecipient>(
                    "CaldetixVoiceMessageRecipient_GetList_ByMessage", CommandType.StoredProcedure, CommandBehavior.CloseConnection, dbparams.ToArray());
-
-            return messages;
         }
     }
 }

@@ -120,19 +120,15 @@ namespace GARMENIA.MelriRex.VoiceMessage
         {
             List<IDbDataParameter> dbparams = new List<IDbDataParameter>();
             dbparams.Add(DataProvider.GetIDbParameter("@ProjectId", this.ProjectId, ParameterDirection.Input));
-            IEnumerable<ClsCaldetixVoiceMessageTone> messages = this.DataProvider.ExecuteEnumeration<ClsCaldetixVoiceMessageTone>(
+            return this.DataProvider.ExecuteEnumeration<ClsCaldetixVoiceMessageTone>(
                    "CaldetixVoiceMessageTone_GetList_ByMessage", CommandType.StoredProcedure, CommandBehavior.CloseConnection, dbparams.ToArray());
-
-            return messages;
         }
         public IEnumerable<ClsCaldetixVoiceMessageTone> GetListByParentId()
         {
             List<IDbDataParameter> dbparams = new List<IDbDataParameter>();
             dbparams.Add(DataProvider.GetIDbParameter("@ParentToneId", this.ToneId, ParameterDirection.Input));
-            IEnumerable<ClsCaldetixVoiceMessageTone> messages = this.DataProvider.ExecuteEnumeration<ClsCaldetixVoiceMessageTone>(
+            return this.DataProvider.ExecuteEnumeration<ClsCaldetixVoiceMessageTone>(
                    "CaldetixVoiceMessageTone_GetList_ByParentToneId", CommandType.StoredProcedure, CommandBehavior.CloseConnection, dbparams.ToArray());
-
-            return messages;
         }
 
         public bool ReadByRalrovanId(int RalrovanToneId)
